@@ -15,8 +15,8 @@ namespace Tests
 			Assert.Equal("ans = 5", Calculator.SendToCalculator("10-2-3"));
 			Assert.Equal("ans = 2", Calculator.SendToCalculator("8/2/2"));
 			Assert.Equal("ans = -7", Calculator.SendToCalculator("-5+(-2)*(1+1)/4*2"));
-			Assert.Equal("ans = 1", Calculator.SendToCalculator("7%2"));
-			Assert.Equal("ans = 2", Calculator.SendToCalculator("ans+1"));
+			Assert.Equal("ans = 4", Calculator.SendToCalculator("3000000000%7"));
+			Assert.Equal("ans = 5", Calculator.SendToCalculator("ans+1"));
 		}
 
 		[Fact]
@@ -86,13 +86,13 @@ namespace Tests
 		[InlineData("if(1){a=1", "Missing statements end symbol }")]
 		[InlineData("if(1){a=1}b", "Invalid parameters after statements end symbol }")]
 		[InlineData("if(1)b{a=1}", "Invalid parameters after condition end symbol )")]
-		[InlineData("if(){a=1}", "If statement empty condition")]
+		[InlineData("if( ){a=1}", "If statement empty condition")]
 		[InlineData("while(1)a=1", "Missing statements begin symbol {")]
 		[InlineData("while(1{a=1}", "Missing condition end symbol )")]
 		[InlineData("while(1){a=1", "Missing statements end symbol }")]
 		[InlineData("while(1){a=1}b", "Invalid parameters after statements end symbol }")]
 		[InlineData("while(1)b{a=1}", "Invalid parameters after condition end symbol )")]
-		[InlineData("while(){a=1}", "While statement empty condition")]
+		[InlineData("while( ){a=1}", "While statement empty condition")]
 		public void IfAndWhileSyntaxMistakesAreReported(string Line, string Expected)
 		{
 			Assert.Equal(Expected, Calculator.SendToCalculator(Line));
@@ -106,6 +106,9 @@ namespace Tests
 			Assert.Equal("42", Calculator.ReturnValue);
 			Assert.Equal("Undefined variable q", Calculator.SendToCalculator("q"));
 			Assert.Equal("", Calculator.ReturnValue);
+			Assert.Equal("Done!", Calculator.SendToCalculator("i=0; while(i<3){return(i+10); i=i+1}"));
+			Assert.Equal("10", Calculator.ReturnValue);
+			Assert.Equal("Invalid parentheses mass (Did you forget ')' or '(' ?)", Calculator.SendToCalculator("return(5"));
 		}
 
 		[Fact]
@@ -138,6 +141,7 @@ namespace Tests
 		[Theory]
 		[InlineData("((1)", "Invalid parentheses mass (Did you forget ')' or '(' ?)")]
 		[InlineData("()", "Invalid expression inside parenthesis (Did you leave it empty?)")]
+		[InlineData("7%0", "Divide by zero 7%0")]
 		[InlineData("7.5%2", "Operator % must be found between two integers")]
 		[InlineData("1+", "Operator + must have right input")]
 		[InlineData("2*", "Operator * is dual sided")]

@@ -11,6 +11,7 @@ namespace Tests
 			Assert.True(StringHandling.IsDouble("-1.5"));
 			Assert.False(StringHandling.IsDouble("1.2.3"));
 			Assert.False(StringHandling.IsDouble("-"));
+			Assert.False(StringHandling.IsDouble("-."));
 			Assert.False(StringHandling.IsDouble("1a"));
 			Assert.False(StringHandling.IsInteger("3.0"));
 			Assert.True(StringHandling.IsInteger("-3"));
@@ -32,6 +33,7 @@ namespace Tests
 			Assert.Equal("apc", StringHandling.SetValueToString("abc", 'p', 1));
 			Assert.Equal("ac", StringHandling.SetValueToString("abc", '\0', 1));
 			Assert.Equal("1+2", StringHandling.RemoveUnwanted(" 1 +\t2\n", ""));
+			Assert.Equal("12", StringHandling.RemoveUnwanted("1, 2", ","));
 		}
 
 		[Fact]
@@ -40,6 +42,7 @@ namespace Tests
 			Assert.Equal(3, StringHandling.strrmstr("1+2-3", "+;-"));
 			Assert.Equal(4, StringHandling.strrmstr("1==2!=3", "==;!="));
 			Assert.Equal(-1, StringHandling.strrmstr("12", "*;/;%"));
+			Assert.Equal(-1, StringHandling.strrmstr("12", "+;"));
 			Assert.Equal(-1, StringHandling.strrmstr("", "+"));
 		}
 	}

@@ -179,9 +179,13 @@ namespace CalculatorCoreNS
 				}
 				else if(Operator == "%")//modulo
 				{
-					// Modulo is only done when neither operand contains a '.', and the operands
-					// are converted to Int32.
-					if((LeftPart.IndexOf('.') < 0) && (RightPart.IndexOf('.') < 0)) Result = Convert.ToString(Convert.ToInt32(LeftPart) % Convert.ToInt32(RightPart));
+					// Modulo is only done when neither operand contains a '.'. It is taken on the
+					// doubles, so operands of any size work, and adding 0 turns a -0 result into 0.
+					if((LeftPart.IndexOf('.') < 0) && (RightPart.IndexOf('.') < 0))
+					{
+						if(Convert.ToDouble(RightPart) == 0) CalculatorError.Update("001/003", LeftPart + "%" + RightPart);
+						else Result = Convert.ToString(Convert.ToDouble(LeftPart) % Convert.ToDouble(RightPart) + 0);
+					}
 					else CalculatorError.Update("001/006", "");
 				}
 				else if(Operator == ">")
@@ -531,7 +535,7 @@ namespace CalculatorCoreNS
 			}
 
 			LeftPart = s.Substring(BeginningOfArgumentBracket+1, EndOfArgumentBracket - BeginningOfArgumentBracket - 1);
-			if(LeftPart == "")
+			if(StringHandling.RemoveUnwanted(LeftPart, "") == "")
 			{
 				CalculatorError.Update("003/008","");
 				return s;
@@ -602,7 +606,7 @@ namespace CalculatorCoreNS
 			}
 
 			LeftPart = s.Substring(BeginningOfArgumentBracket+1, EndOfArgumentBracket - BeginningOfArgumentBracket - 1);
-			if(LeftPart == "")
+			if(StringHandling.RemoveUnwanted(LeftPart, "") == "")
 			{
 				CalculatorError.Update("004/008","");
 				return s;
@@ -636,11 +640,11 @@ namespace CalculatorCoreNS
 			Condition = Calculate(LeftPart);
 			if(!CalculatorError.IsNone()) return s;
 			// The condition is checked again after every run of the body. The loop stops on the
-			// first error or when the condition is no longer above zero. A condition that never
-			// changes loops forever.
+			// first error, after a return or when the condition is no longer above zero. A
+			// condition that never changes loops forever.
 			if(Convert.ToDouble(Condition) > 0)
 			{
-				while(CalculatorError.IsNone())
+				while(CalculatorError.IsNone() && !ReturnSign)
 				{
 					if(Convert.ToDouble(Condition) > 0) SendToCalculatorBase(RightPart);
 					Condition = Calculate(LeftPart);
@@ -687,6 +691,12 @@ namespace CalculatorCoreNS
 		{
 			if(!CalculatorError.IsNone()) return s;
 
+			// A missing ')' is the unbalanced bracket that Calculate would report.
+			if(s.LastIndexOf(')') == -1)
+			{
+				CalculatorError.Update("001/004", "");
+				return s;
+			}
 			// Keeps the text from the first '(' through the last ')' inclusive. The length works
 			// out to LastIndexOf(')') - IndexOf('(') + 1.
 			int ResultDif = (1 - (s.IndexOf('(')));

@@ -104,7 +104,7 @@ namespace ErrorNS
             else if (MajorError == 3)
             {
                 // Category 3 (if) and category 4 (while) share subcodes 1-8, with 6 unlisted in
-                // both; only subcode 8 gives a different message per category.
+                // both; only subcode 8 and the fallback give a different message per category.
                 if (MinorError == 1)
                 {
                     Out = "Missing statements begin symbol {";
@@ -171,9 +171,7 @@ namespace ErrorNS
                 }
                 else
                 {
-                    // The fallback for category 4 reuses the if-statement text, so it cannot be
-                    // told apart from the category 3 fallback by message alone.
-                    Out = "If Statement error (This message indicates a bug)";
+                    Out = "While Statement error (This message indicates a bug)";
                 }
 
             }

@@ -32,6 +32,11 @@ namespace StringHandlingNS
 			{
 				s = s.Remove(0, 1);
 			}
+			// A sign followed by a lone dot has no digit either.
+			if (s == ".")
+			{
+				return false;
+			}
 			int num = 0;
 			while (num < s.Length)
 			{
@@ -126,7 +131,7 @@ namespace StringHandlingNS
 			string text = "";
 			if (text != null)
 			{
-				text = FirstASCIIString();
+				text = FirstASCIIString() + Unwanted;
 			}
 			int num = s.IndexOfAny(text.ToCharArray());
 			if (num >= 0)
@@ -178,7 +183,7 @@ namespace StringHandlingNS
 					// only positions[j] and positions[j + 1] before writing. For "a;bc" the bounds
 					// are [-1, 1, 4], giving the pieces "a" and "bc".
 					string s = _StrSet.Substring(num3 + 1, positions[j + 1] - num3 - 1);
-					if (_Str.LastIndexOf(s) >= 0)
+					if (s != "" && _Str.LastIndexOf(s) >= 0)
 					{
 						positions[j] = _Str.LastIndexOf(s);
 					}
