@@ -258,11 +258,14 @@ namespace CalculatorCoreNS
 					
 					string AbsoulteVariableValueToken;
 					AbsoulteVariableValueToken = RetrieveVariableFromArray(VarName).ExtractValueToString();
+					// A value in exponent form, such as 1E+22, is written out in full, so that its
+					// exponent letter is not scanned again as a variable name.
+					if(AbsoulteVariableValueToken.Contains("E"))
+						AbsoulteVariableValueToken = Convert.ToDouble(AbsoulteVariableValueToken).ToString("F340");
 					string VarVal = "(" + AbsoulteVariableValueToken + ")";
 					// Each name is replaced by its value in brackets and the scan starts again
 					// from index 0, because the string length has changed. For example, with x =
-					// 2, "x*3" becomes "(2)*3". Letters inside a stored value would be scanned
-					// again.
+					// 2, "x*3" becomes "(2)*3".
 					s = s.Substring(0,Start) + VarVal + s.Substring(End+1);
 					i=0;
 				}
