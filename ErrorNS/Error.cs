@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 namespace ErrorNS
 {
     public class Error
@@ -255,10 +254,6 @@ namespace ErrorNS
             }
             return Out;
         }
-        /// <summary>
-        /// Marshals the result as a one-byte boolean for callers across an interop boundary.
-        /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsNone()
         {
             // "000/000" is the no-error value; the comparison is exact, so "0/0" or a padded
@@ -284,12 +279,10 @@ namespace ErrorNS
             this.ErrorArguement = ErrorArguementString;
         }
         /// <summary>
-        /// Emulates an assignment operator: copies both fields into this instance and returns it so
-        /// calls can be chained. Err must not be null. Passing this instance itself leaves it
-        /// unchanged.
+        /// Copies both fields into this instance and returns it so calls can be chained. Err must
+        /// not be null. Passing this instance itself leaves it unchanged.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName]
-        public Error op_Assign(Error Err)
+        public Error Assign(Error Err)
         {
             this.ErrorCode = Err.ErrorCode;
             this.ErrorArguement = Err.ErrorArguement;

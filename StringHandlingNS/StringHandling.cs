@@ -1,13 +1,9 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
-using System.Security;
 
 namespace StringHandlingNS
 {
 	public class StringHandling
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsDigit(int _Ch)
 		{
 			// The unsigned cast makes any char below '0' wrap to a large value, so a single
@@ -15,7 +11,6 @@ namespace StringHandlingNS
 			return (uint)(_Ch - 48) <= 9u;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsDouble(string s)
 		{
 			if (s.Length == 0)
@@ -24,7 +19,7 @@ namespace StringHandlingNS
 			}
 			// A lone sign or dot is rejected here, because after stripping there would be nothing
 			// left to check.
-			if (s.Length == 1 && (uint)(s[0] - 48) > 9u)
+			if (s.Length == 1 && !IsDigit(s[0]))
 			{
 				return false;
 			}
@@ -37,33 +32,32 @@ namespace StringHandlingNS
 			{
 				return false;
 			}
-			int num = 0;
-			while (num < s.Length)
+			int i = 0;
+			while (i < s.Length)
 			{
-				if ((uint)(s[num] - 48) > 9u && s[num] != '.')
+				if (!IsDigit(s[i]) && s[i] != '.')
 				{
 					return false;
 				}
-				num++;
+				i++;
 			}
-			num = 0;
-			int num2 = 0;
-			while (num < s.Length)
+			i = 0;
+			int dots = 0;
+			while (i < s.Length)
 			{
-				if (s[num] == '.')
+				if (s[i] == '.')
 				{
-					num2++;
-					if (num2 > 1)
+					dots++;
+					if (dots > 1)
 					{
 						return false;
 					}
 				}
-				num++;
+				i++;
 			}
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsInteger(string s)
 		{
 			if (IsDouble(s) && s.IndexOf('.') == -1)
@@ -73,7 +67,6 @@ namespace StringHandlingNS
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsPositive(string s)
 		{
 			if (IsDouble(s) && Convert.ToDouble(s) >= 0.0)
@@ -83,17 +76,15 @@ namespace StringHandlingNS
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsPositiveInteger(string s)
 		{
-			if (IsDouble(s) && Convert.ToDouble(s) >= 0.0 && IsDouble(s) && s.IndexOf('.') == -1)
+			if (IsDouble(s) && Convert.ToDouble(s) >= 0.0 && s.IndexOf('.') == -1)
 			{
 				return true;
 			}
 			return false;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool IsBool(string s)
 		{
 			if (s != "True" && s != "False")
@@ -107,48 +98,43 @@ namespace StringHandlingNS
 		{
 			// Builds chars 1 to 32, which are the control characters plus the space.
 			char[] chars = new char[32];
-			int num = 1;
+			int i = 1;
 			do
 			{
-				chars[num - 1] = (char)num;
-				num++;
+				chars[i - 1] = (char)i;
+				i++;
 			}
-			while (num < 33);
+			while (i < 33);
 			return new string(chars);
 		}
 
-		public static string SetValueToString(string s, [MarshalAs(UnmanagedType.U2)] char Value, int Index)
+		public static string SetValueToString(string s, char Value, int Index)
 		{
 			// A '\0' value deletes the character at Index instead of replacing it. Index must be
 			// less than the length of s.
-			string s2 = (Value == '\0') ? "" : Value.ToString();
-			s = s.Substring(0, Index) + s2 + s.Substring(Index + 1);
-			return s;
+			string replacement = (Value == '\0') ? "" : Value.ToString();
+			return s.Substring(0, Index) + replacement + s.Substring(Index + 1);
 		}
 
 		public static string RemoveUnwanted(string s, string Unwanted)
 		{
-			string text = "";
-			if (text != null)
-			{
-				text = FirstASCIIString() + Unwanted;
-			}
-			int num = s.IndexOfAny(text.ToCharArray());
-			if (num >= 0)
+			string removed = FirstASCIIString() + Unwanted;
+			int index = s.IndexOfAny(removed.ToCharArray());
+			if (index >= 0)
 			{
 				do
 				{
-					s = s.Remove(num, 1);
-					num = s.IndexOfAny(text.ToCharArray());
+					s = s.Remove(index, 1);
+					index = s.IndexOfAny(removed.ToCharArray());
 				}
-				while (num >= 0);
+				while (index >= 0);
 			}
 			return s;
 		}
 
 		public static int strrmstr(string _Str, string _StrSet)
 		{
-			int num = -2;
+			int largest = -2;
 			if (_StrSet == "" || _Str == "")
 			{
 				return -1;
@@ -158,34 +144,34 @@ namespace StringHandlingNS
 			int[] positions = new int[_StrSet.Length + 2];
 			positions[0] = -1;
 			int i = 0;
-			int num2 = 0;
+			int separators = 0;
 			if (0 < _StrSet.Length)
 			{
 				do
 				{
 					if (_StrSet[i] == ';')
 					{
-						positions[num2 + 1] = i;
-						num2++;
+						positions[separators + 1] = i;
+						separators++;
 					}
 					i++;
 				}
 				while (i < _StrSet.Length);
 			}
-			positions[num2 + 1] = _StrSet.Length;
+			positions[separators + 1] = _StrSet.Length;
 			int j = 0;
-			if (0 <= num2)
+			if (0 <= separators)
 			{
 				do
 				{
-					int num3 = positions[j];
+					int start = positions[j];
 					// Overwriting positions[j] with a match index is fine, because each pass reads
 					// only positions[j] and positions[j + 1] before writing. For "a;bc" the bounds
 					// are [-1, 1, 4], giving the pieces "a" and "bc".
-					string s = _StrSet.Substring(num3 + 1, positions[j + 1] - num3 - 1);
-					if (s != "" && _Str.LastIndexOf(s) >= 0)
+					string piece = _StrSet.Substring(start + 1, positions[j + 1] - start - 1);
+					if (piece != "" && _Str.LastIndexOf(piece) >= 0)
 					{
-						positions[j] = _Str.LastIndexOf(s);
+						positions[j] = _Str.LastIndexOf(piece);
 					}
 					else
 					{
@@ -193,28 +179,26 @@ namespace StringHandlingNS
 					}
 					j++;
 				}
-				while (j <= num2);
+				while (j <= separators);
 			}
 			// Keeps the largest match index over all pieces. It starts at -2, so -1 is returned
 			// when nothing matched.
-			int num4 = 0;
-			if (0 <= num2)
+			int k = 0;
+			if (0 <= separators)
 			{
-				int num5;
 				do
 				{
-					num5 = positions[num4];
-					if (num5 > num)
+					if (positions[k] > largest)
 					{
-						num = num5;
+						largest = positions[k];
 					}
-					num4++;
+					k++;
 				}
-				while (num4 <= num2);
+				while (k <= separators);
 			}
-			if (num >= 0)
+			if (largest >= 0)
 			{
-				return num;
+				return largest;
 			}
 			return -1;
 		}
