@@ -171,8 +171,7 @@ namespace CalculatorCoreNS
 				{
 					if(Convert.ToDouble(RightPart) == 0)
 					{
-						string s = LeftPart + "/" + RightPart;
-						CalculatorError.Update("001/003",s);
+						CalculatorError.Update("001/003", LeftPart + "/" + RightPart);
 					}
 					else Result = Convert.ToString(Convert.ToDouble(LeftPart) / Convert.ToDouble(RightPart));
 
@@ -256,13 +255,12 @@ namespace CalculatorCoreNS
 						return "";
 					}
 					
-					string AbsoulteVariableValueToken;
-					AbsoulteVariableValueToken = RetrieveVariableFromArray(VarName).ExtractValueToString();
+					string VariableValue = RetrieveVariableFromArray(VarName).ExtractValueToString();
 					// A value in exponent form, such as 1E+22, is written out in full, so that its
 					// exponent letter is not scanned again as a variable name.
-					if(AbsoulteVariableValueToken.Contains("E"))
-						AbsoulteVariableValueToken = Convert.ToDouble(AbsoulteVariableValueToken).ToString("F340");
-					string VarVal = "(" + AbsoulteVariableValueToken + ")";
+					if(VariableValue.Contains("E"))
+						VariableValue = Convert.ToDouble(VariableValue).ToString("F340");
+					string VarVal = "(" + VariableValue + ")";
 					// Each name is replaced by its value in brackets and the scan starts again
 					// from index 0, because the string length has changed. For example, with x =
 					// 2, "x*3" becomes "(2)*3".
@@ -283,9 +281,7 @@ namespace CalculatorCoreNS
 			string s2;
 			if(StringHandling.IsDouble(s))
 			{
-				System.Globalization.NumberFormatInfo Provider = new System.Globalization.NumberFormatInfo();
-				double d = Convert.ToDouble(s);
-				return d.ToString();
+				return Convert.ToDouble(s).ToString();
 			}
 			else if(s == "") return s;
 			//FIND PARANTHESES
@@ -334,8 +330,7 @@ namespace CalculatorCoreNS
 				// "(5)*4" on the next pass.
 				if(!StringHandling.IsDouble(ParanthesesToken))
 				{
-					string j = Calculate(ParanthesesToken);
-					s = s.Substring(0,OpenedParanthesesNum+1) + j + s.Substring(ClosedParantheses);
+					s = s.Substring(0,OpenedParanthesesNum+1) + Calculate(ParanthesesToken) + s.Substring(ClosedParantheses);
 					return CalculateExpression(s);
 				}
 				else if(OpenedParanthesesNum==0 && ClosedParantheses==s.Length-1)
@@ -419,13 +414,12 @@ namespace CalculatorCoreNS
 		}
 		private string Calculate(string s)
 		{
-			string OperatorCheck="";
 			Calculation Calc;
 
 			if(!CalculatorError.IsNone()) return s;
 			s = ReplaceVariables(s);
 			if(!CalculatorError.IsNone()) return s;
-			s = StringHandling.RemoveUnwanted(s, OperatorCheck);
+			s = StringHandling.RemoveUnwanted(s, "");
 
 			String UntouchedSource = s;
 			// A cached result for the same normalized source is returned together with its stored
@@ -510,17 +504,17 @@ namespace CalculatorCoreNS
 			if(!CalculatorError.IsNone()) return s;
 
 			string LeftPart, RightPart, ArgumentGap;
-			int Source, EndOfArgumentBracket, Operator;
+			int BeginningOfBlockBracket, EndOfArgumentBracket, EndOfBlockBracket;
 
 			s = s.Trim(StringHandling.FirstASCIIString().ToCharArray());
-			Source = s.IndexOf('{');
-			if(Source == -1)
+			BeginningOfBlockBracket = s.IndexOf('{');
+			if(BeginningOfBlockBracket == -1)
 			{
 				CalculatorError.Update("003/001","");
 				return s;
 			}
 
-			EndOfArgumentBracket = s.Substring(0,Source).LastIndexOf(')');
+			EndOfArgumentBracket = s.Substring(0,BeginningOfBlockBracket).LastIndexOf(')');
 			if(EndOfArgumentBracket == -1)
 			{
 				CalculatorError.Update("003/002","");
@@ -543,24 +537,24 @@ namespace CalculatorCoreNS
 				CalculatorError.Update("003/008","");
 				return s;
 			}
-			Operator = s.Substring(Source).LastIndexOf('}');
+			EndOfBlockBracket = s.Substring(BeginningOfBlockBracket).LastIndexOf('}');
 
-			if(Operator == -1)
+			if(EndOfBlockBracket == -1)
 			{
 				CalculatorError.Update("003/004","");
 				return s;
 			}
-			Operator = Source + Operator;
+			EndOfBlockBracket = BeginningOfBlockBracket + EndOfBlockBracket;
 
 			// The last '}' must be the final character, so nothing may follow the block.
-			if(Operator != s.Length-1)
+			if(EndOfBlockBracket != s.Length-1)
 			{
 				CalculatorError.Update("003/005","");
 				return s;
 			}
 
-			RightPart = s.Substring(Source+1,Operator-Source-1);
-			ArgumentGap = s.Substring(EndOfArgumentBracket+1, Source-EndOfArgumentBracket-1);
+			RightPart = s.Substring(BeginningOfBlockBracket+1,EndOfBlockBracket-BeginningOfBlockBracket-1);
+			ArgumentGap = s.Substring(EndOfArgumentBracket+1, BeginningOfBlockBracket-EndOfArgumentBracket-1);
 			ArgumentGap = StringHandling.RemoveUnwanted(ArgumentGap, "");
 			if(ArgumentGap != "")
 			{
@@ -584,17 +578,17 @@ namespace CalculatorCoreNS
 			if(!CalculatorError.IsNone()) return s;
 
 			string RightPart, LeftPart, ArgumentGap, Condition;
-			int Source, EndOfArgumentBracket, BeginningOfArgumentBracket, Operator;
+			int BeginningOfBlockBracket, EndOfArgumentBracket, BeginningOfArgumentBracket, EndOfBlockBracket;
 
 			s = s.Trim(StringHandling.FirstASCIIString().ToCharArray());
-			Source = s.IndexOf('{');
-			if(Source == -1)
+			BeginningOfBlockBracket = s.IndexOf('{');
+			if(BeginningOfBlockBracket == -1)
 			{
 				CalculatorError.Update("004/001","");
 				return s;
 			}
 
-			EndOfArgumentBracket = s.Substring(0,Source).LastIndexOf(')');
+			EndOfArgumentBracket = s.Substring(0,BeginningOfBlockBracket).LastIndexOf(')');
 			if(EndOfArgumentBracket ==-1)
 			{
 				CalculatorError.Update("004/002","");
@@ -614,23 +608,23 @@ namespace CalculatorCoreNS
 				CalculatorError.Update("004/008","");
 				return s;
 			}
-			Operator = s.Substring(Source).LastIndexOf('}');
+			EndOfBlockBracket = s.Substring(BeginningOfBlockBracket).LastIndexOf('}');
 
-			if(Operator == -1)
+			if(EndOfBlockBracket == -1)
 			{
 				CalculatorError.Update("004/004","");
 				return s;
 			}
-			Operator = Source + Operator;
+			EndOfBlockBracket = BeginningOfBlockBracket + EndOfBlockBracket;
 
-			if(Operator != s.Length-1)
+			if(EndOfBlockBracket != s.Length-1)
 			{
 				CalculatorError.Update("004/005","");
 				return s;
 			}
 
-			RightPart = s.Substring(Source+1,Operator-Source-1);
-			ArgumentGap = s.Substring(EndOfArgumentBracket+1, Source-EndOfArgumentBracket-1);
+			RightPart = s.Substring(BeginningOfBlockBracket+1,EndOfBlockBracket-BeginningOfBlockBracket-1);
+			ArgumentGap = s.Substring(EndOfArgumentBracket+1, BeginningOfBlockBracket-EndOfArgumentBracket-1);
 			ArgumentGap = StringHandling.RemoveUnwanted(ArgumentGap, "");
 			if(ArgumentGap != "")
 			{
@@ -662,8 +656,7 @@ namespace CalculatorCoreNS
 			if(!CalculatorError.IsNone()) return s;
 
 			int OpenedParantheses = s.IndexOf('(');
-			int Length = s.IndexOf(')');
-			int ClosedParantheses = Length;
+			int ClosedParantheses = s.IndexOf(')');
 			string VariableName;
 
 			if(OpenedParantheses == -1)
@@ -700,19 +693,15 @@ namespace CalculatorCoreNS
 				CalculatorError.Update("001/004", "");
 				return s;
 			}
-			// Keeps the text from the first '(' through the last ')' inclusive. The length works
-			// out to LastIndexOf(')') - IndexOf('(') + 1.
-			int ResultDif = (1 - (s.IndexOf('(')));
-			s = s.Substring(s.IndexOf('('), s.LastIndexOf(')') + ResultDif);
+			// Keeps the text from the first '(' through the last ')' inclusive.
+			s = s.Substring(s.IndexOf('('), s.LastIndexOf(')') - s.IndexOf('(') + 1);
 			ReturnValue = Calculate(s);
 			ReturnSign = true;
 			return "";
 		}
 		private string ChooseInputType(string s)
 		{
-
-			string AlphabetPermitted = "";
-			s = StringHandling.RemoveUnwanted(s, AlphabetPermitted);
+			s = StringHandling.RemoveUnwanted(s, "");
 			if(s.IndexOf("if") == 0 && s.Length > 2 && s[2] == '(') return "IfStatement";
 			else if(s.IndexOf("while") == 0 && s.Length > 5 && s[5] == '(') return "WhileStatement";
 			else if(s.IndexOf("delete") == 0 && s.Length > 6 && s[6] == '(') return "DeleteCommand";
@@ -727,9 +716,8 @@ namespace CalculatorCoreNS
 			int FirstSemiColon = 0;
 			string s2;
 			string InputCategory;
-			string FirstSign = StringHandling.FirstASCIIString();
 			if(!CalculatorError.IsNone()) return s;
-			s = s.Trim(FirstSign.ToCharArray());
+			s = s.Trim(StringHandling.FirstASCIIString().ToCharArray());
 			if(s=="") return s;
 			
 			// A trailing ';' is added so a single statement has one top-level separator.
